@@ -1,0 +1,37 @@
+using UnityEngine;
+public class Knife : MonoBehaviour
+{
+    [SerializeField] GameObject broken;
+    [SerializeField] GameObject whole;
+    GameObject temporalBroken;
+
+    /// <summary>
+    /// Replaces any earlier broken copy, so repeated breaks leave a single copy.
+    /// </summary>
+    public void Break()
+    {
+        whole.SetActive(false);
+        if (temporalBroken!=null)
+        {
+            Destroy(temporalBroken);
+            temporalBroken = null;
+        }
+        // The copy takes the template's world pose and is parented here so it moves with the
+        // knife.
+        temporalBroken=Instantiate(broken, broken.transform.position, broken.transform.rotation, this.transform);
+        temporalBroken.SetActive(true);
+    }
+
+    /// <summary>
+    /// Undoes Break: drops the copy and shows the whole knife again.
+    /// </summary>
+    public void Revive()
+    {
+        if (temporalBroken!=null)
+        {
+            Destroy(temporalBroken);
+            temporalBroken = null;
+        }
+        whole.SetActive(true);
+    }
+}

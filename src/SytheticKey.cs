@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SytheticKey
+{
+    public const string Hole_ItemIndex = "Hole_ItemIndex";//编号
+}
