@@ -3,6 +3,21 @@ using DG.Tweening;
 using UnityEngine.UI;
 using System;
 
+public enum ClickType
+{
+    Null,
+    T1,
+    T2,
+    T3,
+    T4,
+    T5,
+    T6,
+    T7,
+    T8,
+    T9,
+    VideoAD
+}
+
 public class ButtonAD : MonoBehaviour
 {
     public static ClickType m_Type;
@@ -54,8 +69,10 @@ public class ButtonAD : MonoBehaviour
                 FindObjectOfType<UIGameplay>().RedBtn.transform.parent.gameObject.SetActive(false);
                 break;
             case ClickType.T7:
+                GameManager.Instance.CompleteMethod2(true, "ButtonAD");
                 break;
             case ClickType.T8:
+                GameManager.Instance.CompleteMethod(true, "ButtonAD");
                 break;
             case ClickType.T9:
                 break;

@@ -14,6 +14,12 @@ public enum GameState
     Win
 }
 
+public enum LevelType
+{
+    Normal,
+    Endless
+}
+
 public class GameManager : Singleton<GameManager> {
     /// <summary>
     /// Handlers receive both states because they run before the stored state changes.
@@ -117,13 +123,16 @@ public class GameManager : Singleton<GameManager> {
         Singleton<ScoreManager>.Instance.Level++;
     }
 
+    // Both ask for the rewarded video; ButtonAD's callback runs the matching Complete method.
     public void Revive() {
+        FindObjectOfType<ButtonAD>().OnClick((int)ClickType.T7);
     }
 
     public void WatchAd() {
+        FindObjectOfType<ButtonAD>().OnClick((int)ClickType.T8);
     }
 
-    private void CompleteMethod2(bool completed, string advertiser) {
+    public void CompleteMethod2(bool completed, string advertiser) {
         Debug.Log("Closed rewarded from: " + advertiser + " -> Completed " + completed);
         if (completed)
         {
@@ -135,7 +144,7 @@ public class GameManager : Singleton<GameManager> {
         }
     }
 
-    private void CompleteMethod(bool completed, string advertiser) {
+    public void CompleteMethod(bool completed, string advertiser) {
         Debug.Log("Closed rewarded from: " + advertiser + " -> Completed " + completed);
         if (completed)
         {

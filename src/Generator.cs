@@ -1,6 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SonicBloom.Koreo.Demos;
+
+public enum GeneratorType
+{
+    Nor,
+    Musical
+}
+
 /// <summary>
 /// Spawns food and obstacles ahead of the player and leapfrogs two platforms to make the track
 /// endless. Nor mode spawns at random. Musical mode spawns from records in a track file and also
@@ -174,6 +181,11 @@ public class Generator : MonoBehaviour
 
     void OnDisable()
     {
+        // Musical mode keeps this run's beat samples as the track of the next run.
+        if (m_Type == GeneratorType.Musical && !string.IsNullOrEmpty(writePos))
+        {
+            musicalImpulse.WriteIntoTxt(writePos);
+        }
     }
 
     void GenerateObjects()
@@ -206,7 +218,7 @@ public class Generator : MonoBehaviour
             _cPosition.position = new Vector3(
                 _cPosition.position.x,
                 _cPosition.position.y,
-                _cPosition.position.z + Singleton<Assets>.Instance.UnlockedFood[selectedObject].distance
+                _cPosition.position.z + ((SliceableData)Singleton<Assets>.Instance.UnlockedFood[selectedObject]).distance
                 );
             GameObject go = Instantiate(Singleton<Assets>.Instance.UnlockedFood[selectedObject].Prefab, _cPosition.position, Quaternion.identity);
             // Instantiate appends "(Clone)" to the prefab name, so this matches Meat instances,
@@ -219,7 +231,7 @@ public class Generator : MonoBehaviour
 
 
             // Kept so the next obstacle can be spaced from the last food's distance.
-            lGeneratedObject = Singleton<Assets>.Instance.UnlockedFood[selectedObject];
+            lGeneratedObject = (SliceableData)Singleton<Assets>.Instance.UnlockedFood[selectedObject];
         }
     }
 

@@ -40,7 +40,7 @@ public class LevelAim : Singleton<LevelAim> {
         // hold at least one entry.
         for (int i = 0; i< 3; i++) {
             var ah = Instantiate(aimHolderPrefab, aimHolderPanel).GetComponent<AimHolder>();
-            ah.SetAimData(Assets.Instance.UnlockedFood[Random.Range(0, Assets.Instance.UnlockedFood.Count)], goal);
+            ah.SetAimData((SliceableData)Assets.Instance.UnlockedFood[Random.Range(0, Assets.Instance.UnlockedFood.Count)], goal);
             aimHolders.Add(ah);
         }
 	}

@@ -1,5 +1,14 @@
 using UnityEngine;
 
+public enum LifeType
+{
+    AWAKE,
+    ONENABLE,
+    START,
+    UPDATE,
+    ONDISABLE,
+    ONDESTROY
+}
 
 public class LifeShowAD : MonoBehaviour
 {

@@ -155,7 +155,7 @@ public class Player : MonoBehaviour {
 
         sliceParticles.Play();
 
-        // Combined with the Score setter, this adds 2×combo−1.
+        // The combo is a multiplier: a slice at xN adds N.
         ScoreManager.Instance.Score += ScoreManager.Instance.Combo;
 
         LevelAim.Instance.AddPoints(sliceable.Data);

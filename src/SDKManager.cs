@@ -3,6 +3,19 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 
+public enum SDKType
+{
+    AD,
+    NOAD
+}
+
+public enum AdType
+{
+    BANNER = 1,
+    INTERSTITIAL = 2,
+    REWARD_ADVIDEO = 3
+}
+
 [System.Serializable]
 public class AD_Data
 {
@@ -236,7 +249,7 @@ public class SDKManager : MonoBehaviour
     {
     }
 
-    void ShowinitInterstitialAd(ADType AD_TYPE, int Parm, string ADID = "")
+    void ShowinitInterstitialAd(AdType AD_TYPE, int Parm, string ADID = "")
     {
         Debug.Log("dev--SDKManager--ShowinitInterstitialAd");
     }

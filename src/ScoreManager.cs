@@ -47,13 +47,13 @@ public class ScoreManager : Singleton<ScoreManager> {
 
     public int Score {
         get { return score; }
-        // Callers pass old score plus Combo, and combo - 1 is added again, so one slice adds
-        // 2×combo−1. Example: score 10 at x3 becomes 15.
+        // Callers pass old score plus Combo, the multiplier, so one slice adds combo. Example:
+        // score 10 at x3 becomes 13.
         set {
             // Each score change restarts the wait window, keeping the combo bar filling instead of
             // draining.
             comboWaitTimer = 0;
-            score = value + combo - 1;
+            score = value;
 
             scoreText.text = Score.ToString();
             scoreAnim.SetTrigger("Up");
@@ -126,7 +126,6 @@ public class ScoreManager : Singleton<ScoreManager> {
 
     protected override void Awake () {
         base.Awake();
-        // Combo is still 1 here, so the score starts at exactly 0.
         Score = 0;
         Combo = 1;
 

@@ -106,7 +106,7 @@ public class Wallet : Singleton<Wallet>
 
         Diamond = PlayerPrefs.GetInt("diamond", 1500);
 
-        int sdk_type = FindObjectOfType<SDKManager>().m_SDKType;
+        int sdk_type = (int)FindObjectOfType<SDKManager>().m_SDKType;
     }
 
     protected override void OnDestroy()
