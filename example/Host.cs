@@ -116,30 +116,35 @@ public static class Host
     }
 
     /// <summary>
-    /// Finds an active object by path; "NAME#n" picks the n-th child of that name.
+    /// Finds an active object by path; "NAME#n" picks the n-th active child of that name.
     /// </summary>
     public static GameObject Find(string path)
     {
-        int hash = path.LastIndexOf('#');
-        GameObject found = null;
-        if (hash < 0)
-        {
-            found = GameObject.Find(path);
-        }
-        else
-        {
-            string name = path.Substring(0, hash);
-            int slash = name.LastIndexOf('/');
-            var parent = slash < 0 ? null : GameObject.Find(name.Substring(0, slash));
-            int count = int.Parse(path.Substring(hash + 1));
-            for (int i = 0; parent != null && i < parent.transform.childCount && found == null; i++)
-            {
-                var child = parent.transform.GetChild(i).gameObject;
-                if (child.activeInHierarchy && child.name == name.Substring(slash + 1) && --count == 0) found = child;
-            }
-        }
+        var found = Resolve(path);
         if (found == null) Console.WriteLine("no active object at " + path);
         return found;
+    }
+
+    static GameObject Resolve(string path)
+    {
+        int hash = path.IndexOf('#');
+        if (hash < 0) return GameObject.Find(path);
+
+        int start = path.LastIndexOf('/', hash);
+        int end = path.IndexOf('/', hash);
+        string name = path.Substring(start + 1, hash - start - 1);
+        int count = int.Parse(end < 0 ? path.Substring(hash + 1) : path.Substring(hash + 1, end - hash - 1));
+        var parent = start < 0 ? null : GameObject.Find(path.Substring(0, start));
+        for (int i = 0; parent != null && i < parent.transform.childCount; i++)
+        {
+            var child = parent.transform.GetChild(i);
+            if (child.gameObject.activeInHierarchy && child.name == name && --count == 0)
+            {
+                var rest = end < 0 ? child : child.Find(path.Substring(end + 1));
+                return rest != null && rest.gameObject.activeInHierarchy ? rest.gameObject : null;
+            }
+        }
+        return null;
     }
 
     static void Click(string path)
@@ -167,8 +172,8 @@ public static class Host
     {
         for (int i = arg.IndexOf(' '); i > 0; i = arg.IndexOf(' ', i + 1))
         {
-            var from = GameObject.Find(arg.Substring(0, i));
-            var to = GameObject.Find(arg.Substring(i + 1));
+            var from = Resolve(arg.Substring(0, i));
+            var to = Resolve(arg.Substring(i + 1));
             if (from == null || to == null) continue;
 
             var data = new PointerEventData(null) { pointerDrag = from, position = to.transform.position };
