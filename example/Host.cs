@@ -207,6 +207,9 @@ public static class Host
         if (button != null && !button.interactable) info.Add("not interactable");
         var toggle = go.GetComponent<Toggle>();
         if (toggle != null) info.Add(toggle.isOn ? "on" : "off");
+        // What the screen would show of the track: where each body is.
+        if (go.GetComponent<Collider>() != null || go.GetComponent<Rigidbody>() != null)
+            info.Add("z " + go.transform.position.z.ToString("0.0", CultureInfo.InvariantCulture));
         var animator = go.GetComponent<Animator>();
         if (animator != null && animator.State != "") info.Add(animator.State);
         Console.WriteLine(new string(' ', depth * 2) + go.name + (info.Count > 0 ? "  " + string.Join(", ", info) : ""));
