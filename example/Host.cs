@@ -73,9 +73,10 @@ public static class Host
                 {
                     foreach (var root in Engine.Roots) Show(root, 0);
                 }
-                else if (Find(arg) != null)
+                else
                 {
-                    Show(Find(arg), 0);
+                    var target = Find(arg);
+                    if (target != null) Show(target, 0);
                 }
                 break;
             case "quit":

@@ -208,7 +208,7 @@ public static class Scenes
         // Player, with the camera and the cleanup volume riding along.
         var player = Make("Player");
         player.tag = "Player";
-        var body = Rigidbody(player);
+        var body = player.AddComponent<Rigidbody>();
         var anim = Anim(player);
         Box(player, new Vector3(0.8f, 1, 0.8f), new Vector3(0, 2, 0));
         var knife = Make("Knife", player);
@@ -223,7 +223,7 @@ public static class Scenes
         var trigger = Make("Trigger", player);
         trigger.transform.localPosition = new Vector3(0, 0, -4);
         Box(trigger, new Vector3(10, 10, 1));
-        Rigidbody(trigger).isKinematic = true;
+        trigger.AddComponent<Rigidbody>().isKinematic = true;
         Add<Trigger>(trigger);
 
         var platform2 = Make("Platform2");
@@ -335,11 +335,6 @@ public static class Scenes
         Offline(ui);
         Daily(ui);
         Tutorial(ui);
-    }
-
-    static Rigidbody Rigidbody(GameObject go)
-    {
-        return go.AddComponent<Rigidbody>();
     }
 
     static void Shop<T>(GameObject ui, string name, string shopName, string itemsAdrese, string type, Transform knifePos) where T : ShopManager
@@ -454,7 +449,7 @@ public static class Scenes
         koreographer.track.Add(curve);
 
         var impulse = Make("MusicalImpulse");
-        Rigidbody(impulse).isKinematic = true;
+        impulse.AddComponent<Rigidbody>().isKinematic = true;
         Add<MusicalImpulse>(impulse, "eventID", "Beat");
         Add<CubeScaler>(Make("Cube"), "eventID", "Scale");
 

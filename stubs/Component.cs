@@ -50,7 +50,6 @@ namespace UnityEngine
         public MonoBehaviour() { }
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopRoutines(this);
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public static void print(object message) => Debug.Log(message);
     }

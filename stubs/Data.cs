@@ -35,7 +35,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) => s_Values.ContainsKey(key);
-        public static void DeleteKey(string key) => s_Values.Remove(key);
         public static void DeleteAll() => s_Values.Clear();
 
         public static int GetInt(string key) => GetInt(key, 0);

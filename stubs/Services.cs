@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float deltaTime => 0.02f;
         public static float fixedDeltaTime => 0.02f;
         public static float time => (float)Engine.Now;
-        public static int frameCount => Engine.s_Frame;
     }
 
     public enum KeyCode
@@ -36,7 +35,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Console.Out.WriteLine("WARNING: " + (message?.ToString() ?? "Null"));
         public static void LogError(object message) => Console.Out.WriteLine("ERROR: " + (message?.ToString() ?? "Null"));
         public static void LogException(Exception exception) => Console.Out.WriteLine("EXCEPTION: " + exception);
     }

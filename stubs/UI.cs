@@ -14,7 +14,6 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> m_Calls = new List<Delegate>();
 
-        public void RemoveAllListeners() => m_Calls.Clear();
 
         internal UnityEventBase CloneWith(Func<Delegate, Delegate> rebind)
         {
