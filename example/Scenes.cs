@@ -171,11 +171,13 @@ public static class Scenes
     {
         var food = Make(name);
         Add<Sliceable>(food, "data", data);
-        for (int i = 0; i < 2; i++)
+        // A row of slices along most of the food's length, one every 0.3.
+        int count = (int)(data.distance * 0.8f / 0.3f + 0.5f);
+        for (int i = 0; i < count; i++)
         {
             var slice = Make("Slice " + (i + 1), food);
             slice.tag = "Slice";
-            slice.transform.localPosition = new Vector3(0, 0, 0.3f * i - 0.15f);
+            slice.transform.localPosition = new Vector3(0, 0, 0.3f * (i - (count - 1) / 2f));
             Box(slice, new Vector3(1, 0.5f, 0.3f));
             slice.AddComponent<Rigidbody>().isKinematic = true;
         }

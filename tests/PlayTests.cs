@@ -10,16 +10,16 @@ public class PlayTests : GameTest
 
     static string PanelTrigger => GameObject.Find(Panels).GetComponent<Animator>().LastTrigger;
 
-    // Stops the generator, lays one food every half unit ahead and moves the cleanup volume
-    // away, so every slice stays countable.
+    // Stops the generator, lays food end to end ahead and moves the cleanup volume away, so
+    // every slice stays countable.
     static void LayFood()
     {
         One<Generator>().nObjectsLive = -1;
         var objects = GameObject.Find("Objects").transform;
         for (int i = objects.childCount - 1; i >= 0; i--) Object.DestroyImmediate(objects.GetChild(i).gameObject);
         GameObject.Find("Trigger").transform.localPosition = new Vector3(0, 0, -1000);
-        var food = Assets.Instance.UnlockedFood[0].Prefab;
-        for (float z = 2; z < 60; z += 0.5f) Object.Instantiate(food, new Vector3(0, 0, z), Quaternion.identity, objects);
+        var food = (SliceableData)Assets.Instance.UnlockedFood[0];
+        for (float z = 2; z < 60; z += food.distance) Object.Instantiate(food.Prefab, new Vector3(0, 0, z), Quaternion.identity, objects);
     }
 
     static int SlicedCount()
@@ -44,6 +44,17 @@ public class PlayTests : GameTest
             Host.Execute("wait 0.02");
             Assert.Equal(before + combo * (SlicedCount() - sliced), score.Score);
         }
+    }
+
+    static bool ObstacleAhead()
+    {
+        var objects = GameObject.Find("Objects").transform;
+        for (int i = 0; i < objects.childCount; i++)
+        {
+            float ahead = objects.GetChild(i).position.z - PlayerPosition.z;
+            if (objects.GetChild(i).GetComponent<Sliceable>() == null && ahead > 0.1f && ahead < 1.9f) return true;
+        }
+        return false;
     }
 
     static float[] AimFills()
@@ -150,11 +161,21 @@ public class PlayTests : GameTest
     public void ReachingTheAimsWinsAndTheNextLevelFollows()
     {
         StartGame();
-        OnlyDesks();
-        Do("down");
-        for (int second = 0; second < 150 && PanelTrigger != "Win"; second++) Do("wait 1");
+        // Played as a player watching the track: the knife is held down and lifted over each
+        // obstacle just ahead of it.
+        bool down = false, rage = false;
+        int combo = 1;
+        for (int step = 0; step < 1500 && PanelTrigger != "Win"; step++)
+        {
+            if (ObstacleAhead() == down) Do((down = !down) ? "down" : "up");
+            Do("wait 0.1");
+            combo = System.Math.Max(combo, ScoreManager.Instance.Combo);
+            rage |= ScoreManager.Instance.Rage;
+        }
         Do("up");
 
+        Assert.Equal(5, combo);
+        Assert.True(rage);
         Assert.Equal("Win", PanelTrigger);
         Assert.True(LevelAim.Instance.Complete);
         // The finish line stops the player.
