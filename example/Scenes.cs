@@ -441,8 +441,8 @@ public static class Scenes
     static void BuildMusic(GameObject ui, GameManager gameManager)
     {
         var koreographer = Make("Koreographer").AddComponent<Koreographer>();
-        // A beat every half second for five minutes, and one rising curve for the cube.
-        for (int sample = 22050; sample < 44100 * 300; sample += 22050)
+        // A beat every two seconds for five minutes, and one rising curve for the cube.
+        for (int sample = 2 * 44100; sample < 44100 * 300; sample += 2 * 44100)
         {
             koreographer.track.Add(new KoreographyEvent { EventID = "Beat", StartSample = sample, EndSample = sample });
         }
@@ -453,6 +453,8 @@ public static class Scenes
         var impulse = Make("MusicalImpulse");
         impulse.AddComponent<Rigidbody>().isKinematic = true;
         Add<MusicalImpulse>(impulse, "eventID", "Beat");
+        // Runs along with the Player, so each beat prints where the run is.
+        Add<PlayerController>(impulse, "moveSpeed", 3f);
         Add<CubeScaler>(Make("Cube"), "eventID", "Scale");
 
         var start = Click("Start", ui, null);

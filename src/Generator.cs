@@ -181,8 +181,9 @@ public class Generator : MonoBehaviour
 
     void OnDisable()
     {
-        // Musical mode keeps this run's beat samples as the track of the next run.
-        if (m_Type == GeneratorType.Musical && !string.IsNullOrEmpty(writePos))
+        // Musical mode keeps this run's beat samples as the track of the next run, once the run
+        // has spawned every record of its own track; a run left earlier keeps the track as it was.
+        if (m_Type == GeneratorType.Musical && !string.IsNullOrEmpty(writePos) && creatTime >= readStringlst.Count)
         {
             musicalImpulse.WriteIntoTxt(writePos);
         }
