@@ -15,6 +15,8 @@ public static class Host
     // The slicing clip calls Player.ActivateKnife this often while the "Slice" bool is on.
     const float SliceEvent = 0.25f;
     static float sliceTimer = SliceEvent;
+    // The Animator whose "Finish" trigger the finish clip has answered.
+    static Animator finished;
 
     /// <summary>
     /// Points the game at its data folder (track file and PlayerPrefs), builds the assets and
@@ -49,7 +51,10 @@ public static class Host
                 Wait(float.Parse(arg, CultureInfo.InvariantCulture));
                 break;
             case "down":
-                UnityEngine.Object.FindObjectOfType<Player>().KnifeDown();
+                // The play area's two pointer-down entries.
+                var player = UnityEngine.Object.FindObjectOfType<Player>();
+                player.KnifeDown();
+                player.KnifeDownVib();
                 break;
             case "up":
                 UnityEngine.Object.FindObjectOfType<Player>().KnifeUp();
@@ -94,15 +99,21 @@ public static class Host
         int frames = (int)Math.Round(seconds / 0.02f);
         for (int i = 0; i < frames && !Engine.HasQuit; i++)
         {
-            SliceClip();
+            Clips();
             Engine.Step();
         }
     }
 
-    static void SliceClip()
+    // The Player's clip events: the finish clip's FinishShake, once, and the slicing clip's ActivateKnife.
+    static void Clips()
     {
         var player = UnityEngine.Object.FindObjectOfType<Player>();
         var anim = player != null ? player.GetComponent<Animator>() : null;
+        if (anim != null && anim.LastTrigger == "Finish" && anim != finished)
+        {
+            finished = anim;
+            player.FinishShake();
+        }
         if (anim == null || !anim.enabled || !anim.GetBool("Slice"))
         {
             sliceTimer = SliceEvent;

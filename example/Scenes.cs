@@ -299,8 +299,12 @@ public static class Scenes
             new Gradient { colors = new[] { Color.magenta, Color.red } },
             new Gradient { colors = new[] { Color.green, Color.yellow } }
         });
+        // The SoundManager's source outputs to the mixer whose "Volume" Settings sets.
+        var mixer = ScriptableObject.CreateInstance<AudioMixer>();
         var sound = Make("SoundManager");
-        Add<SoundManager>(sound, "audioSource", sound.AddComponent<AudioSource>(), "buttonSound", new AudioClip { name = "button" },
+        var source = sound.AddComponent<AudioSource>();
+        source.outputAudioMixerGroup = mixer.FindMatchingGroups("Master")[0];
+        Add<SoundManager>(sound, "audioSource", source, "buttonSound", new AudioClip { name = "button" },
             "winSound", new AudioClip { name = "win" }, "loseSound", new AudioClip { name = "lose" }, "buySound", new AudioClip { name = "buy" },
             "notEnoughMoneySound", new AudioClip { name = "not enough money" }, "hitSound", new AudioClip { name = "hit" });
 
@@ -308,7 +312,7 @@ public static class Scenes
         var haptics = Switch("Haptics", settingsPanel);
         var sounds = Switch("Sounds", settingsPanel);
         var settingsObject = Make("Settings");
-        var settings = Add<Settings>(settingsObject, "mainMixer", ScriptableObject.CreateInstance<AudioMixer>(),
+        var settings = Add<Settings>(settingsObject, "mainMixer", mixer,
             "hapticToggle", haptics, "soundsToggle", sounds);
         haptics.onValueChanged.AddListener(on => settings.HandleHaptics());
         sounds.onValueChanged.AddListener(on => settings.HandleSounds());

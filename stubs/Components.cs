@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's state-only components (nothing drawn or heard): Animator, Renderer, SpriteRenderer,
-// LineRenderer, ParticleSystem, AudioSource, Canvas, and UnityEngine.Audio's AudioMixer.
+// LineRenderer, ParticleSystem, AudioSource, Canvas, and UnityEngine.Audio's AudioMixer and AudioMixerGroup.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -75,8 +75,13 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
+
+        // Silent while the output mixer's "Volume" is -80 dB or lower.
         public void PlayOneShot(AudioClip clip)
         {
+            var mixer = outputAudioMixerGroup != null ? outputAudioMixerGroup.audioMixer : null;
+            if (mixer != null && mixer.GetFloat("Volume", out float volume) && volume <= -80) return;
             if (clip != null) Debug.Log("[sound] " + clip.name);
         }
     }
@@ -90,8 +95,18 @@ namespace UnityEngine.Audio
     public class AudioMixer : ScriptableObject
     {
         readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
+        AudioMixerGroup m_Master;
+
+        // The mixer's one group, "Master".
+        public AudioMixerGroup[] FindMatchingGroups(string subPath) =>
+            subPath == "Master" ? new[] { m_Master ??= new AudioMixerGroup { name = "Master", audioMixer = this } } : new AudioMixerGroup[0];
 
         public bool SetFloat(string name, float value) { m_Values[name] = value; return true; }
         public bool GetFloat(string name, out float value) => m_Values.TryGetValue(name, out value);
+    }
+
+    public class AudioMixerGroup : Object
+    {
+        public AudioMixer audioMixer { get; internal set; }
     }
 }

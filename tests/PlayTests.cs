@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -199,7 +200,14 @@ public class PlayTests : GameTest
     public void FKeyWinsAtOnce()
     {
         StartGame();
-        Do("key F", "wait 1.6");
+        // The finish clip shakes the camera for 0.2 s.
+        var camera = GameObject.Find("Player/Main Camera").transform;
+        var rest = camera.localPosition;
+        Do("key F", "wait 0.1");
+        Assert.NotEqual(rest, camera.localPosition);
+        Do("wait 0.2");
+        Assert.Equal(rest, camera.localPosition);
+        Do("wait 1.3");
         Assert.Equal("Win", PanelTrigger);
         Assert.Equal("Finish", One<Player>().GetComponent<Animator>().LastTrigger);
         Assert.Equal(1520, Wallet.Diamond);
@@ -250,7 +258,11 @@ public class PlayTests : GameTest
     [Fact]
     public void SettingsPersistAcrossAQuit()
     {
+        int Count(string line) => Log.Split('\n').Count(l => l.StartsWith(line));
         StartGame();
+        Do("down", "up");
+        Assert.Equal(1, Count("KnifeDown"));
+        Assert.Equal(1, Count("VibrateByTime"));
         Do("click UI/Menu/Settings/Sounds", "click UI/Menu/Settings/Haptics", "quit");
         Assert.True(Engine.HasQuit);
 
@@ -260,6 +272,14 @@ public class PlayTests : GameTest
         Assert.False(Settings.Instance.Haptic);
         Do("wait 0.1");
         Assert.False(Vibrate.vibrate);
+        int sounds = Count("[sound]");
+        Do("down", "up", "click UI/Knife Shop/Random");
+        Assert.Equal(2, Count("KnifeDown"));
+        Assert.Equal(1, Count("VibrateByTime"));
+        Assert.Equal(sounds, Count("[sound]"));
+
+        Do("click UI/Menu/Settings/Sounds", "click UI/Knife Shop/Random");
+        Assert.True(Count("[sound]") > sounds);
     }
 
     [Fact]
