@@ -50,10 +50,12 @@ public class PlayTests : GameTest
     static bool ObstacleAhead()
     {
         var objects = GameObject.Find("Objects").transform;
+        float player = PlayerPosition.z;
         for (int i = 0; i < objects.childCount; i++)
         {
-            float ahead = objects.GetChild(i).position.z - PlayerPosition.z;
-            if (objects.GetChild(i).GetComponent<Sliceable>() == null && ahead > 0.1f && ahead < 1.9f) return true;
+            var body = objects.GetChild(i);
+            float ahead = body.position.z - player;
+            if (body.GetComponent<Sliceable>() == null && ahead > 0.1f && ahead < 1.9f) return true;
         }
         return false;
     }
