@@ -31,7 +31,7 @@ public class Wallet : Singleton<Wallet>
             }
             if(money < 0)
             {
-                money = 1e+19;
+                money = 0;
             }
             ShopDataManager.CoinTxT(money, moneyText);
             ShopDataManager.CoinTxT(money, moneyText2);
@@ -40,15 +40,15 @@ public class Wallet : Singleton<Wallet>
         }
         set
         {
+            money = value;
             if (money >= 1e+19)
             {
                 money = 1e+19;
             }
             if (money < 0)
             {
-                money = 1e+19;
+                money = 0;
             }
-            money = value;
             ShopDataManager.CoinTxT(money, moneyText);
             ShopDataManager.CoinTxT(money, moneyText2);
             // Stored as a string because PlayerPrefs has no setter for double.
