@@ -83,7 +83,6 @@ public class offlineManager : MonoBehaviour
 
 
 
-            ShopDataManager.CoinTxT(reward, offTxt);
             print("时间" + secgap + "单位收益" + sytheticManager.getholeItemReward() + "总收益" + reward);
 
             if (reward > 0)
@@ -111,6 +110,7 @@ public class offlineManager : MonoBehaviour
                 }
 
             }
+            ShopDataManager.CoinTxT(reward, offTxt);
 
         }
         else
@@ -140,7 +140,11 @@ public class offlineManager : MonoBehaviour
 
 
                 //使用秒
-                reward = ((int)(secgap / itemData.timeCreatRewardDefaut) * sytheticManager.getholeItemReward()) * 80 / 100;
+                reward = ((long)(secgap / itemData.timeCreatRewardDefaut) * sytheticManager.getholeItemReward()) * 80 / 100;
+                if (reward > 50000000)
+                {
+                    reward = 50000000;
+                }
 
 
                 ShopDataManager.CoinTxT(reward, offTxt);

@@ -42,9 +42,18 @@ public class RewardTests : GameTest
             PlayerPrefs.SetString("offlineRewardKey", Ago(3600));
         });
         Assert.Equal(50000000, offlineManager.reward);
+        Assert.Equal("50M", Text("UI/Offline/Reward"));
         Do("click UI/Offline/Collect x2");
         Assert.Equal(500000 + 100000000, Wallet.Money);
         Assert.False(Shown("UI/Offline"));
+
+        // Coming back to the app after the same hour away is capped the same way.
+        Do("focus off");
+        PlayerPrefs.SetString("offlineRewardKey", Ago(3600));
+        Do("focus on");
+        Assert.Equal("50M", Text("UI/Offline/Reward"));
+        Do("click UI/Offline/Collect");
+        Assert.Equal(500000 + 150000000, Wallet.Money);
     }
 
     [Fact]
