@@ -71,7 +71,8 @@ public class SDKManager : MonoBehaviour
 
     public static SDKManager GetInstance()
     {
-        if (instance == null) instance = new SDKManager();
+        if (instance == null) instance = FindObjectOfType<SDKManager>();
+        if (instance == null) instance = new GameObject("SDKManager").AddComponent<SDKManager>();
         return instance;
     }
 
@@ -293,6 +294,11 @@ public class SDKManager : MonoBehaviour
 
     public void Quit_UnityByType()//退出
     {
+        if (Application.platform != RuntimePlatform.Android)
+        {
+            Application.Quit();
+            return;
+        }
         using (AndroidJavaClass jc = new AndroidJavaClass("org.roid.sharp.ILBridge"))
         {
             jc.CallStatic("exit", (new AndroidJavaClass("com.unity3d.player.UnityPlayer")).GetStatic<AndroidJavaObject>("currentActivity"));

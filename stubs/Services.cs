@@ -46,6 +46,7 @@ namespace UnityEngine
         // host-settable: the folder the game reads and writes its data files in.
         public static string dataPath { get; set; } = Environment.CurrentDirectory;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static void Quit() => Engine.RequestQuit();
     }
 
     public static class RenderSettings
