@@ -150,7 +150,6 @@ public class DailyRewardManager : MonoBehaviour
     private bool IsTheNextDay()
     {
         TimeCount.OnTimeInit(DailytimeKey);
-        var (b, v) = TimeCount.OnTimeCount(DailytimeKey, 24*60*60);
-        return b;
+        return TimeCount.OnTimeCount(DailytimeKey, 24*60*60).success;
     }
 }

@@ -330,7 +330,7 @@ public class Generator : MonoBehaviour
         }
 
         var selectedObstacle = Random.Range(0, obstacles.Length);
-        GameObject go = Instantiate(obstacles[selectedObstacle], base.transform.position, Quaternion.identity);
+        GameObject go = Instantiate(obstacles[selectedObstacle], transform.position, Quaternion.identity);
 
         if (zPos == 0)
         {

@@ -14,7 +14,7 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
         if (instance != null)
         {
             // The duplicate only logs; it is not destroyed and keeps running.
-            Debug.LogError((object)"[Singleton] Trying to instantiate a second instance of a singleton class");
+            Debug.LogError("[Singleton] Trying to instantiate a second instance of a singleton class");
         }
         else {
             instance = (T)this;

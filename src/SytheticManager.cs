@@ -249,7 +249,7 @@ public class SytheticManager : MonoBehaviour
     {
         var parent = coinCreatNortime.transform.parent.parent;
 
-        var refItem = parent.transform.Find("Diamond").gameObject; ;
+        var refItem = parent.transform.Find("Diamond").gameObject;
 
         var item = Instantiate(refItem);
 

@@ -101,8 +101,7 @@ public class Wallet : Singleton<Wallet>
         base.Awake();
         // Defaults apply only when no key is saved yet: 500000 coins and 1500 diamonds. The
         // setters write the loaded values straight back.
-        string a=PlayerPrefs.GetString("money", "500000");
-        Money = double.Parse(a);
+        Money = double.Parse(PlayerPrefs.GetString("money", "500000"));
 
         Diamond = PlayerPrefs.GetInt("diamond", 1500);
 

@@ -43,7 +43,7 @@ public class offlineManager : MonoBehaviour
         //离线收益转入到钱里面
         CurPanel.gameObject.SetActive(false);
 
-        Singleton<Wallet>.Instance.Money += (int)(value * reward);
+        Singleton<Wallet>.Instance.Money += value * reward;
 
         //出来以后标记
         TimeCount.TimeSave("offlineRewardKey");
@@ -60,7 +60,7 @@ public class offlineManager : MonoBehaviour
         Debug.LogError("offLineManager 补单---");
         using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("org.roid.purchase.PurchaseHelper"))
         {
-            androidJavaClass.SetStatic<string>("purchaseObject", base.gameObject.name);
+            androidJavaClass.SetStatic<string>("purchaseObject", gameObject.name);
             androidJavaClass.SetStatic<string>("purchaseFunction", "PurchaseSuccess");
 
             androidJavaClass.CallStatic("addPurchase");

@@ -28,8 +28,6 @@ namespace SonicBloom.Koreo.Demos
 		{
 			// Register for the Event!
 			Koreographer.Instance.RegisterForEvents(eventID, AddImpulse);
-            FileInfo fs = new FileInfo(Application.dataPath + "/" + "mytxt.txt");
-
         }
 
 		// It's good practice to clean up. This method makes sure that the KoreographyEventCallback passed to
@@ -124,7 +122,7 @@ namespace SonicBloom.Koreo.Demos
             {
                 if (strA[i] != null)
                 {
-                    strList.Add(@strA[i]);
+                    strList.Add(strA[i]);
                 }
             }
 
