@@ -25,7 +25,7 @@ public class ButtonAD : MonoBehaviour
     public void OnClick(int value)
     {
         m_Type = (ClickType)value;
-        SDKManager.GetInstance().AdShowRequest_Unity(3, 101);
+        SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.REWARD_ADVIDEO, 101);
         Debug.Log("MyLog: ButtonAD_OnClick value: " + value + " m_SDKType: " + FindObjectOfType<SDKManager>().m_SDKType + " AD " + SDKType.AD + "show_flag" + show_flag);
         using (AndroidJavaClass jc = new AndroidJavaClass("org.roid.sharp.ILBridge"))
         {

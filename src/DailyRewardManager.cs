@@ -97,7 +97,7 @@ public class DailyRewardManager : MonoBehaviour
         //广告增益
         if (isAD)
         {
-            FindObjectOfType<ButtonAD>().OnClick(5);
+            FindObjectOfType<ButtonAD>().OnClick((int)ClickType.T5);
         }
         else
         {

@@ -108,7 +108,7 @@ public class GameManager : Singleton<GameManager> {
     IEnumerator Lost(float time = 1.5f) {
         yield return new WaitForSeconds(time);
 
-        SDKManager.GetInstance().AdShowRequest_Unity(2, 1, "");
+        SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, 1, "");
         UIGameplay.Lost();
     }
     IEnumerator Win(float time = 1.5f) {
@@ -116,7 +116,7 @@ public class GameManager : Singleton<GameManager> {
         Singleton<SoundManager>.Instance.PlayWin();
         yield return new WaitForSeconds(time);
 
-        SDKManager.GetInstance().AdShowRequest_Unity(2, 1, "");
+        SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, 1, "");
         UIGameplay.Win(levelType == LevelType.Endless ? 20 : 20, Singleton<ScoreManager>.Instance.Score, Singleton<ScoreManager>.Instance.BestScore);
         // Incremented after the panel is filled, so the panel reads the score before the level
         // changes.

@@ -93,7 +93,7 @@ public class Hole_Item : MonoBehaviour, IDropHandler
 
 
                 Debug.Log("MyLog: Hole_Item OnDrop 2");
-                SDKManager.GetInstance().AdShowRequest_Unity(2, 2, "");
+                SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, 2, "");
 
             }
             else
@@ -179,7 +179,7 @@ public class Hole_Item : MonoBehaviour, IDropHandler
 
                         
                         Debug.Log("MyLog: Hole_Item OnDrop 2-2");
-                        SDKManager.GetInstance().AdShowRequest_Unity(2, 2, "");
+                        SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, 2, "");
 
                     }
                     else

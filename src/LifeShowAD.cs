@@ -23,21 +23,21 @@ public class LifeShowAD : MonoBehaviour
         CountTime = m_ADTime;
         if (m_type == LifeType.AWAKE)
         {
-            SDKManager.GetInstance().AdShowRequest_Unity(2, m_ADIndex);
+            SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, m_ADIndex);
         }
     }
     void OnEnable()
     {
         if (m_type == LifeType.ONENABLE)
         {
-            SDKManager.GetInstance().AdShowRequest_Unity(2, m_ADIndex);
+            SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, m_ADIndex);
         }
     }
     void Start()
     {
         if (m_type == LifeType.START)
         {
-            SDKManager.GetInstance().AdShowRequest_Unity(2, m_ADIndex);
+            SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, m_ADIndex);
         }
     }
     // Update is called once per frame
@@ -50,7 +50,7 @@ public class LifeShowAD : MonoBehaviour
         CountTime -= Time.deltaTime;
         if (CountTime <= 0)
         {
-            SDKManager.GetInstance().AdShowRequest_Unity(2, m_ADIndex);
+            SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, m_ADIndex);
             CountTime = m_ADTime;
         }
     }
@@ -58,14 +58,14 @@ public class LifeShowAD : MonoBehaviour
     {
         if (m_type == LifeType.ONDISABLE)
         {
-            SDKManager.GetInstance().AdShowRequest_Unity(2, m_ADIndex);
+            SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, m_ADIndex);
         }
     }
     void OnDestroy()
     {
         if (m_type == LifeType.ONDESTROY)
         {
-            SDKManager.GetInstance().AdShowRequest_Unity(2, m_ADIndex);
+            SDKManager.GetInstance().AdShowRequest_Unity((int)AdType.INTERSTITIAL, m_ADIndex);
         }
     }
 }

@@ -26,7 +26,7 @@ public class offlineManager : MonoBehaviour
     {
         collect.onClick.AddListener(() => Collect(1));
         collectx2.onClick.AddListener(() => {
-            FindObjectOfType<ButtonAD>().OnClick(4);
+            FindObjectOfType<ButtonAD>().OnClick((int)ClickType.T4);
         });
 
     }
@@ -70,10 +70,10 @@ public class offlineManager : MonoBehaviour
 
 
         sytheticManager.gethole_Items();
-        if (TimeCount.OnTimeCount("offlineRewardKey", 60f).Item1)
+        if (TimeCount.OnTimeCount("offlineRewardKey", 60f).success)
         {
 
-            long secgap = TimeCount.OnTimeCount("offlineRewardKey", 60f).Item2;
+            long secgap = TimeCount.OnTimeCount("offlineRewardKey", 60f).time;
 
             ItemData itemData = new ItemData(1);
 
@@ -132,9 +132,9 @@ public class offlineManager : MonoBehaviour
         {
             Debug.LogError("MYLOG---" + focus.ToString());
             sytheticManager.gethole_Items();
-            if (TimeCount.OnTimeCount("offlineRewardKey", 60f).Item1)
+            if (TimeCount.OnTimeCount("offlineRewardKey", 60f).success)
             {
-                long secgap = TimeCount.OnTimeCount("offlineRewardKey", 60f).Item2;
+                long secgap = TimeCount.OnTimeCount("offlineRewardKey", 60f).time;
 
                 ItemData itemData = new ItemData(1);
 
