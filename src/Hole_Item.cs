@@ -213,8 +213,8 @@ public class Hole_Item : MonoBehaviour, IDropHandler
 
         //生成磁道
 
-        var detes_Obj = Resources.Load("SyntheticKnifeAni", typeof(GameObject)) as GameObject;
-        var clone_Obj = Instantiate(detes_Obj,parent);
+        var prefab_Obj = Resources.Load("SyntheticKnifeAni", typeof(GameObject)) as GameObject;
+        var clone_Obj = Instantiate(prefab_Obj,parent);
         clone_Obj.transform.localPosition = Vector2.zero;
         clone_Obj.transform.SetParent(GameObject.Find("UI/SyntheticCanvas/ShopPan").transform);
         clone_Obj.transform.SetAsLastSibling();

@@ -3,7 +3,7 @@ public class Knife : MonoBehaviour
 {
     [SerializeField] GameObject broken;
     [SerializeField] GameObject whole;
-    GameObject temporalBroken;
+    GameObject brokenCopy;
 
     /// <summary>
     /// Replaces any earlier broken copy, so repeated breaks leave a single copy.
@@ -11,15 +11,15 @@ public class Knife : MonoBehaviour
     public void Break()
     {
         whole.SetActive(false);
-        if (temporalBroken!=null)
+        if (brokenCopy!=null)
         {
-            Destroy(temporalBroken);
-            temporalBroken = null;
+            Destroy(brokenCopy);
+            brokenCopy = null;
         }
         // The copy takes the template's world pose and is parented here so it moves with the
         // knife.
-        temporalBroken=Instantiate(broken, broken.transform.position, broken.transform.rotation, this.transform);
-        temporalBroken.SetActive(true);
+        brokenCopy=Instantiate(broken, broken.transform.position, broken.transform.rotation, this.transform);
+        brokenCopy.SetActive(true);
     }
 
     /// <summary>
@@ -27,10 +27,10 @@ public class Knife : MonoBehaviour
     /// </summary>
     public void Revive()
     {
-        if (temporalBroken!=null)
+        if (brokenCopy!=null)
         {
-            Destroy(temporalBroken);
-            temporalBroken = null;
+            Destroy(brokenCopy);
+            brokenCopy = null;
         }
         whole.SetActive(true);
     }

@@ -12,10 +12,10 @@ public class LevelTheme : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // The integer overload excludes the upper bound, and gradients must not be empty.
-        var gradientCounter = Random.Range(0, gradients.Length);
+        var gradientIndex = Random.Range(0, gradients.Length);
 
-        lineRenderer.colorGradient = gradients[gradientCounter];
+        lineRenderer.colorGradient = gradients[gradientIndex];
         // Fog takes the gradient's start colour so it blends with the line.
-        RenderSettings.fogColor = gradients[gradientCounter].Evaluate(0);
+        RenderSettings.fogColor = gradients[gradientIndex].Evaluate(0);
     }
 }
