@@ -54,12 +54,11 @@ public class ShopDataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts knife CurSelect on the player, as ShopManager.CreateKnife does.
+    /// Puts knife CurSelect on the player, through the Knife shop's CreateKnife.
     /// </summary>
     public void changeKnife()
     {
-        KnifeShopManager knifeShop = FindObjectOfType<KnifeShopManager>();
-        knifeShop.SelectSkin(knifeShop.skins[CurSelect - 1], knifeShop.playerKnifePos);
+        FindObjectOfType<KnifeShopManager>().CreateKnife();
     }
 
     /// <summary>

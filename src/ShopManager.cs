@@ -70,7 +70,7 @@ public class ShopManager : MonoBehaviour {
 		}
 	}
 
-	void CreateKnife()
+	public void CreateKnife()
     {
         if (type != itemsAdrese)
         {
