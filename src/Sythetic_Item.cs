@@ -13,6 +13,7 @@ public class Sythetic_Item : MonoBehaviour, IDragHandler, IEndDragHandler
     public Transform parent;
 
     private float countTime;
+    private ItemData itemData;
 
     void Awake()
     {
@@ -22,7 +23,6 @@ public class Sythetic_Item : MonoBehaviour, IDragHandler, IEndDragHandler
     void Update()
     {
         //每个周期产出金币
-        ItemData itemData = new ItemData(m_Index);
         countTime += Time.deltaTime;
         if (countTime >= itemData.timeCreatRewardDefaut)
         {
@@ -33,6 +33,7 @@ public class Sythetic_Item : MonoBehaviour, IDragHandler, IEndDragHandler
 
     public void OnIndexChange()
     {
+        itemData = new ItemData(m_Index);
         GetComponent<Image>().sprite = FindObjectOfType<KnifeShopManager>().skins[m_Index - 1].Icon;
     }
 
